@@ -1,0 +1,12 @@
+CREATE TABLE tbl_Customer (ID INTEGER PRIMARY KEY, Email TEXT, Password TEXT);
+CREATE TABLE tbl_zLogs (ID INTEGER PRIMARY KEY, Web_Service TEXT, Logs TEXT, Parameters TEXT, CustomerEmail TEXT, IP_Source TEXT, Date_Created DATETIME);
+CREATE TABLE Location (ProductId TEXT, LocationId INT, LocationName TEXT);
+CREATE TABLE FobPoint (productID TEXT, FobId TEXT, fobCity TEXT, fobState TEXT, FobPostalCode INT, fobCountry TEXT);
+CREATE TABLE Charge (ProductId TEXT, ChargeID INT, ChargeName TEXT, ChargeDescription TEXT);
+CREATE TABLE Product (productcode TEXT);
+CREATE TABLE Color (ProductID INT, ProductCode TEXT, Name TEXT, ColorID INT);
+CREATE TABLE DecorationMethod (ID INT, Name TEXT, ProductCode TEXT);
+CREATE TABLE Part (ProductId TEXT, partid TEXT, partdesc TEXT, partGroup INT, partGroupRequired BIT, partGroupDescription TEXT, ratio DECIMAL, defaultPart BIT);
+CREATE TABLE Fob (FobID TEXT, PostalCode TEXT);
+CREATE TABLE Decoration (ProductCode TEXT, decorationName TEXT, decorationGeometry TEXT, WIDTH DECIMAL, HEIGHT DECIMAL, DIAMETER DECIMAL, allowSubForDefaultLocation TEXT, allowSubForDefaultMethod TEXT, DefaultDecoration TEXT, ID INT);
+CREATE TABLE PartPrice (partid TEXT, BreakFrom INT, Price DECIMAL, DiscountCode TEXT);
