@@ -139,7 +139,7 @@ namespace ProductPricingAndConfiguration
                         {
                             ColorArray = _colorArray,
                           
-                            productId = l.Count.ToString(),
+                            productId = l[j],
                             locationId = 1,
                             DecorationMethodArray = _decoMeth,
                             pmsMatch = true,

@@ -117,57 +117,58 @@ namespace PromoStandards.PPC.Contract
         }
     }
 
+    // No Order on the requests: Mono reads an ordered sequence only up to the first element that the type does not hold.
     [XmlRoot(Namespace = PPC), XmlType(Namespace = PPC)]
     public class GetAvailableLocationsRequest
     {
-        [XmlElement(Namespace = SO, Order = 3)] public string productId;
+        [XmlElement(Namespace = SO)] public string productId;
     }
 
     [XmlRoot(Namespace = PPC), XmlType(Namespace = PPC)]
     public class GetDecorationColorsRequest
     {
-        [XmlElement(Namespace = SO, Order = 0)] public string wsVersion;
-        [XmlElement(Namespace = SO, Order = 1)] public string id;
-        [XmlElement(Namespace = SO, Order = 2)] public string password;
-        [XmlElement(Namespace = SO, Order = 4)] public string productId;
-        [XmlElement(Namespace = SO, Order = 6)] public string localizationCountry;
-        [XmlElement(Namespace = SO, Order = 7)] public string localizationLanguage;
+        [XmlElement(Namespace = SO)] public string wsVersion;
+        [XmlElement(Namespace = SO)] public string id;
+        [XmlElement(Namespace = SO)] public string password;
+        [XmlElement(Namespace = SO)] public string productId;
+        [XmlElement(Namespace = SO)] public string localizationCountry;
+        [XmlElement(Namespace = SO)] public string localizationLanguage;
     }
 
     [XmlRoot(Namespace = PPC), XmlType(Namespace = PPC)]
     public class GetFobPointsRequest
     {
-        [XmlElement(Namespace = SO, Order = 0)] public string wsVersion;
-        [XmlElement(Namespace = SO, Order = 1)] public string id;
-        [XmlElement(Namespace = SO, Order = 2)] public string password;
-        [XmlElement(Namespace = SO, Order = 3)] public string productId;
-        [XmlElement(Namespace = SO, Order = 4)] public string localizationCountry;
-        [XmlElement(Namespace = SO, Order = 5)] public string localizationLanguage;
+        [XmlElement(Namespace = SO)] public string wsVersion;
+        [XmlElement(Namespace = SO)] public string id;
+        [XmlElement(Namespace = SO)] public string password;
+        [XmlElement(Namespace = SO)] public string productId;
+        [XmlElement(Namespace = SO)] public string localizationCountry;
+        [XmlElement(Namespace = SO)] public string localizationLanguage;
     }
 
     [XmlRoot(Namespace = PPC), XmlType(Namespace = PPC)]
     public class GetAvailableChargesRequest
     {
-        [XmlElement(Namespace = SO, Order = 0)] public string wsVersion;
-        [XmlElement(Namespace = SO, Order = 1)] public string id;
-        [XmlElement(Namespace = SO, Order = 2)] public string password;
-        [XmlElement(Namespace = SO, Order = 3)] public string productId;
+        [XmlElement(Namespace = SO)] public string wsVersion;
+        [XmlElement(Namespace = SO)] public string id;
+        [XmlElement(Namespace = SO)] public string password;
+        [XmlElement(Namespace = SO)] public string productId;
     }
 
     [XmlRoot(Namespace = PPC), XmlType(Namespace = PPC)]
     public class GetConfigurationAndPricingRequest
     {
-        [XmlElement(Namespace = SO, Order = 0)] public string wsVersion;
-        [XmlElement(Namespace = SO, Order = 1)] public string id;
-        [XmlElement(Namespace = SO, Order = 2)] public string password;
-        [XmlElement(Namespace = SO, Order = 3)] public string productId;
-        [XmlElement(Namespace = SO, Order = 4)] public string partId;
-        [XmlElement(Namespace = SO, Order = 5)] public CurrencyCodeType currency;
-        [XmlElement(Namespace = SO, Order = 6)] public string fobId;
-        [XmlElement(Namespace = SO, Order = 7)] public priceType priceType;
-        [XmlElement(Namespace = SO, Order = 8)] public string localizationCountry;
-        [XmlElement(Namespace = SO, Order = 9)] public string localizationLanguage;
-        [XmlElement(Namespace = SO, Order = 10)] public configurationType configurationType;
+        [XmlElement(Namespace = SO)] public string wsVersion;
+        [XmlElement(Namespace = SO)] public string id;
+        [XmlElement(Namespace = SO)] public string password;
+        [XmlElement(Namespace = SO)] public string productId;
+        [XmlElement(Namespace = SO)] public string partId;
+        [XmlElement(Namespace = SO)] public CurrencyCodeType currency;
+        [XmlElement(Namespace = SO)] public string fobId;
+        [XmlElement(Namespace = SO)] public priceType priceType;
+        [XmlElement(Namespace = SO)] public string localizationCountry;
+        [XmlElement(Namespace = SO)] public string localizationLanguage;
+        [XmlElement(Namespace = SO)] public configurationType configurationType;
     }
 
     [XmlType(Namespace = SO)]
