@@ -89,7 +89,7 @@ namespace ProductPricingAndConfiguration.Tests
             string localization = "<o:localizationCountry>US</o:localizationCountry><o:localizationLanguage>en</o:localizationLanguage>";
             string fields = operation == "getConfigurationAndPricing"
                 ? $"<o:productId>{productId}</o:productId><o:currency>{currency}</o:currency><o:fobId>FOB1</o:fobId><o:priceType>{priceType}</o:priceType>{localization}<o:configurationType>Decorated</o:configurationType>"
-                : (operation == "getDecorationColors" ? "<o:locationId>1</o:locationId>" : "") + $"<o:productId>{productId}</o:productId>{localization}";
+                : (operation == "getDecorationColors" ? "<o:locationId>1</o:locationId>" : "") + (productId == null ? "" : $"<o:productId>{productId}</o:productId>") + localization;
             string root = "G" + operation.Substring(1) + "Request";
             string envelope = $"<s:Envelope xmlns:s='{Soap}' xmlns:o='{SO}'><s:Body><{root} xmlns='{PPC}'><o:wsVersion>{wsVersion}</o:wsVersion>"
                 + (id == null ? "" : $"<o:id>{id}</o:id>") + $"<o:password>{password}</o:password>{fields}</{root}></s:Body></s:Envelope>";
@@ -142,7 +142,7 @@ namespace ProductPricingAndConfiguration.Tests
         public void GetDecorationColorsAnswersColorsAndMethodsWithTheProductCode()
         {
             Assert.Equal("o:colorId=10 o:colorName=Red o:productId=PEN100 o:locationId=1 o:decorationId=5 o:decorationName=Pad Print pmsMatch=true fullColor=false",
-                Leaves(service.Call("getDecorationColors")));
+                Leaves(service.Call("getDecorationColors", productId: "pen100")));
         }
 
         [Fact]
@@ -156,6 +156,7 @@ namespace ProductPricingAndConfiguration.Tests
         public void GetAvailableChargesAnswersTheProductsCharges()
         {
             Assert.Equal("o:chargeId=7 o:chargeName=Setup o:chargeDescription=Setup charge o:chargeType=Setup", Leaves(service.Call("getAvailableCharges", productId: "pen100")));
+            Assert.Equal("AvailableChargeArray=", Leaves(service.Call("getAvailableCharges", productId: null)));
         }
 
         [Fact]

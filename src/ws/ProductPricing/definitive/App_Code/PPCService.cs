@@ -332,7 +332,7 @@ namespace ProductPricingAndConfiguration
                 return new getAvailableChargesResponse1(response);
             }
 
-            List<usp_GetCharges_Result> AvailableChargeResult = db.usp_GetCharges(request.GetAvailableChargesRequest.productId.ToUpper()).ToList();
+            List<usp_GetCharges_Result> AvailableChargeResult = db.usp_GetCharges(request.GetAvailableChargesRequest.productId?.ToUpper()).ToList();
 
             AvailableCharge[] availableChargeArray = new AvailableCharge[AvailableChargeResult.Count];
             int cntrAvailableCharge = 0;

@@ -3,7 +3,7 @@ CREATE TABLE tbl_zLogs (ID INTEGER PRIMARY KEY, Web_Service TEXT, Logs TEXT, Par
 CREATE TABLE Location (ProductId TEXT, LocationId INT, LocationName TEXT);
 CREATE TABLE FobPoint (productID TEXT, FobId TEXT, fobCity TEXT, fobState TEXT, FobPostalCode INT, fobCountry TEXT);
 CREATE TABLE Charge (ProductId TEXT, ChargeID INT, ChargeName TEXT, ChargeDescription TEXT);
-CREATE TABLE Product (productcode TEXT);
+CREATE TABLE Product (productcode TEXT COLLATE NOCASE);
 CREATE TABLE Color (ProductID INT, ProductCode TEXT, Name TEXT, ColorID INT);
 CREATE TABLE DecorationMethod (ID INT, Name TEXT, ProductCode TEXT);
 CREATE TABLE Part (ProductId TEXT, partid TEXT, partdesc TEXT, partGroup INT, partGroupRequired BIT, partGroupDescription TEXT, ratio DECIMAL, defaultPart BIT);
