@@ -16,7 +16,6 @@ namespace ProductPricingAndConfiguration
 
         public getAvailableLocationsResponse1 getAvailableLocations(getAvailableLocationsRequest1 request)
         {
-            ErrorMessage errorMessage = new ErrorMessage();
             GetAvailableLocationsResponse response = new GetAvailableLocationsResponse();
 
             List<usp_GetLocation_Result> _AvailablelocationResult = db.usp_GetLocation(request.GetAvailableLocationsRequest.productId.ToUpper()).ToList();
@@ -374,7 +373,6 @@ namespace ProductPricingAndConfiguration
             Location[] location = new Location[1];
             Decoration[] decorationArray = new Decoration[decoResult.Count];
 
-            int i = 0;
             double smallRuleInUSD = 1.26;
             var curType = request.GetConfigurationAndPricingRequest.currency.ToString();
             bool estatus = false;
@@ -482,19 +480,19 @@ namespace ProductPricingAndConfiguration
 
                     var discountType = request.GetConfigurationAndPricingRequest.priceType.ToString();
 
-                    for (int i23 = 0; i23 < partPrice.Count; i23++)
+                    for (int i = 0; i < partPrice.Count; i++)
                     {
                         if (discountType == "Net" || discountType == "Customer")
                         {
-                            if (partPrice[i23].DiscountCode == "C")
+                            if (partPrice[i].DiscountCode == "C")
                             {
                                 discPercent = 0.60;
                             }
-                            else if (partPrice[i23].DiscountCode == "A")
+                            else if (partPrice[i].DiscountCode == "A")
                             {
                                 discPercent = 0.50;
                             }
-                            else if (partPrice[i23].DiscountCode == "G")
+                            else if (partPrice[i].DiscountCode == "G")
                             {
                                 discPercent = 0.80;
                             }
@@ -512,18 +510,18 @@ namespace ProductPricingAndConfiguration
 
                         if (curType == "USD")
                         {
-                            getPrice = Convert.ToDouble(partPrice[i23].Price);
+                            getPrice = Convert.ToDouble(partPrice[i].Price);
                         }
                         else
                         {
-                            getPrice = Convert.ToDouble(partPrice[i23].Price) * smallRuleInUSD;
+                            getPrice = Convert.ToDouble(partPrice[i].Price) * smallRuleInUSD;
                         }
 
-                        partPrice1[i23] = new PartPrice()
+                        partPrice1[i] = new PartPrice()
                         {
-                            minQuantity = Convert.ToInt32(partPrice[i23].BreakFrom),
+                            minQuantity = Convert.ToInt32(partPrice[i].BreakFrom),
                             price = Convert.ToDecimal(getPrice * discPercent),
-                            discountCode = partPrice[i23].DiscountCode,
+                            discountCode = partPrice[i].DiscountCode,
                             priceUom = PartPricePriceUom.EA,
                             priceEffectiveDate = Convert.ToDateTime("01/01/" + DateTime.Now.Year.ToString()),
                             priceExpiryDate = Convert.ToDateTime("12/31/" + DateTime.Now.Year.ToString())
