@@ -363,7 +363,7 @@ namespace ProductPricingAndConfiguration
             List<usp_configFOB_Result> fobResult = db1.usp_configFOB().ToList();
             List<usp_DecorateArrayPPC_Result> decoResult = db1.usp_DecorateArrayPPC(request.GetConfigurationAndPricingRequest.productId.ToUpper()).ToList();
 
-            GetConfigurationAndPricingResponse response_getConfigurationAndPricing1 = new GetConfigurationAndPricingResponse();
+            GetConfigurationAndPricingResponse response = new GetConfigurationAndPricingResponse();
             ErrorMessage errMsg = new ErrorMessage();
             Configuration config = new Configuration();
             List<tbl_Customer> customerCheck = null;
@@ -394,8 +394,8 @@ namespace ProductPricingAndConfiguration
                 {
                     errMsg.code = 115;
                     errMsg.description = "wsVersion not found";
-                    response_getConfigurationAndPricing1.ErrorMessage = errMsg;
-                    return new getConfigurationAndPricingResponse1(response_getConfigurationAndPricing1);
+                    response.ErrorMessage = errMsg;
+                    return new getConfigurationAndPricingResponse1(response);
                 }
                 if (request.GetConfigurationAndPricingRequest.id != null)
                 {
@@ -404,24 +404,24 @@ namespace ProductPricingAndConfiguration
                     {
                         errMsg.code = 100;
                         errMsg.description = ("ID " + request.GetConfigurationAndPricingRequest.id + " not found.");
-                        response_getConfigurationAndPricing1.ErrorMessage = errMsg;
-                        return new getConfigurationAndPricingResponse1(response_getConfigurationAndPricing1);
+                        response.ErrorMessage = errMsg;
+                        return new getConfigurationAndPricingResponse1(response);
                     }
 
                     if (customerCheck[0].Password != request.GetConfigurationAndPricingRequest.password)
                     {
                         errMsg.code = 105;
                         errMsg.description = ("Authentication Credentials failed");
-                        response_getConfigurationAndPricing1.ErrorMessage = errMsg;
-                        return new getConfigurationAndPricingResponse1(response_getConfigurationAndPricing1);
+                        response.ErrorMessage = errMsg;
+                        return new getConfigurationAndPricingResponse1(response);
                     }
                 }
                 else
                 {
                     errMsg.code = 110;
                     errMsg.description = "Authentication Credentials Required";
-                    response_getConfigurationAndPricing1.ErrorMessage = errMsg;
-                    return new getConfigurationAndPricingResponse1(response_getConfigurationAndPricing1);
+                    response.ErrorMessage = errMsg;
+                    return new getConfigurationAndPricingResponse1(response);
                 }
 
 
@@ -555,22 +555,22 @@ namespace ProductPricingAndConfiguration
                     priceType = request.GetConfigurationAndPricingRequest.priceType
                 };
 
-                response_getConfigurationAndPricing1.Configuration = config;
+                response.Configuration = config;
             }
 
             catch (Exception ex)
             {
                 SendErrors(ex, paramsList);
                 estatus = true;
-                response_getConfigurationAndPricing1.ErrorMessage = new ErrorMessage()
+                response.ErrorMessage = new ErrorMessage()
                 {
                     code = 999,
                     description = "General Error – Contact the System Service Provider"
                 };
             }
-            InsertLogs("Product Pricing and Configuration", (estatus == true) ? response_getConfigurationAndPricing1.ErrorMessage.description : "Success", paramsList, request.GetConfigurationAndPricingRequest.id);
+            InsertLogs("Product Pricing and Configuration", (estatus == true) ? response.ErrorMessage.description : "Success", paramsList, request.GetConfigurationAndPricingRequest.id);
 
-            return new getConfigurationAndPricingResponse1(response_getConfigurationAndPricing1);
+            return new getConfigurationAndPricingResponse1(response);
         }
         protected string GetIPAddress()
         {
