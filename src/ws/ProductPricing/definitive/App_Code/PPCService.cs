@@ -373,7 +373,7 @@ namespace ProductPricingAndConfiguration
             Location[] location = new Location[1];
             Decoration[] decorationArray = new Decoration[decoResult.Count];
 
-            double smallRuleInUSD = 1.26;
+            double usdToCadRate = 1.26;
             var curType = request.GetConfigurationAndPricingRequest.currency.ToString();
             bool estatus = false;
             #region "LOGS" 
@@ -475,7 +475,7 @@ namespace ProductPricingAndConfiguration
                 foreach (var itm in partResult)
                 {
                     List<usp_GetConfigPartPrice_Result> partPrice = db1.usp_GetConfigPartPrice(itm.partid.ToUpper()).ToList();
-                    PartPrice[] partPrice1 = new PartPrice[partPrice.Count];
+                    PartPrice[] partPriceArray = new PartPrice[partPrice.Count];
                     double discPercent = 1.00;
 
                     var discountType = request.GetConfigurationAndPricingRequest.priceType.ToString();
@@ -514,10 +514,10 @@ namespace ProductPricingAndConfiguration
                         }
                         else
                         {
-                            getPrice = Convert.ToDouble(partPrice[i].Price) * smallRuleInUSD;
+                            getPrice = Convert.ToDouble(partPrice[i].Price) * usdToCadRate;
                         }
 
-                        partPrice1[i] = new PartPrice()
+                        partPriceArray[i] = new PartPrice()
                         {
                             minQuantity = Convert.ToInt32(partPrice[i].BreakFrom),
                             price = Convert.ToDecimal(getPrice * discPercent),
@@ -532,7 +532,7 @@ namespace ProductPricingAndConfiguration
                     {
                         partId = itm.partid,
                         partDescription = itm.partdesc,
-                        PartPriceArray = partPrice1,
+                        PartPriceArray = partPriceArray,
                         partGroup = itm.partGroup,
                         nextPartGroupSpecified = true,
                         partGroupRequired = Convert.ToBoolean(itm.partGroupRequired),
