@@ -235,35 +235,35 @@ namespace ProductPricingAndConfiguration
                 }
                 else
                 {
-                    int cntr_production1 = 0;
+                    int cntr_fobpoint = 0;
 
 
                     foreach (var itm in FOB)
                         {
-                            productArray[cntr_production1] = new Product()
+                            productArray[cntr_fobpoint] = new Product()
                             {
                                 productId = itm.productID
                             };
-                            currSuppArray[cntr_production1] = new CurrencySupported()
+                            currSuppArray[cntr_fobpoint] = new CurrencySupported()
                             {
                                 currency = CurrencyCodeType.USD
                             };
-                            fobpointArray[cntr_production1] = new FobPoint()
+                            fobpointArray[cntr_fobpoint] = new FobPoint()
                             {
                                 fobId = itm.FobId, fobCity = itm.fobCity, fobCountry = itm.fobCountry, fobPostalCode = itm.FobPostalCode.ToString(), fobState = itm.fobState
                             };
 
-                            fobpointArray[cntr_production1].CurrencySupportedArray = new CurrencySupported[]
+                            fobpointArray[cntr_fobpoint].CurrencySupportedArray = new CurrencySupported[]
                             {
-                                currSuppArray[cntr_production1]
+                                currSuppArray[cntr_fobpoint]
                             };
 
-                            fobpointArray[cntr_production1].ProductArray = new Product[]
+                            fobpointArray[cntr_fobpoint].ProductArray = new Product[]
                             {
-                                productArray[cntr_production1]
+                                productArray[cntr_fobpoint]
                             };
 
-                            cntr_production1++;
+                            cntr_fobpoint++;
                         }
                         response.FobPointArray = fobpointArray;
                     
