@@ -96,7 +96,7 @@ namespace ProductPricingAndConfiguration
                 }
 
 
-                GetDecorationColorsResponseDecorationColors _GetDecoColResponseArr = new GetDecorationColorsResponseDecorationColors();
+                GetDecorationColorsResponseDecorationColors _decorationColors = new GetDecorationColorsResponseDecorationColors();
 
                 if (l.Count == 0)
                 {
@@ -134,7 +134,7 @@ namespace ProductPricingAndConfiguration
 
                         }
 
-                        _GetDecoColResponseArr = new GetDecorationColorsResponseDecorationColors()
+                        _decorationColors = new GetDecorationColorsResponseDecorationColors()
                         {
                             ColorArray = _colorArray,
                           
@@ -147,7 +147,7 @@ namespace ProductPricingAndConfiguration
                     }
                 }
 
-                response.DecorationColors = _GetDecoColResponseArr;
+                response.DecorationColors = _decorationColors;
 
             }
             catch (Exception ex)
